@@ -1,6 +1,7 @@
 namespace SyncMood
 {
 	/// <summary>
+	/// settings helper
 	/// Access to application and user settings.
 	/// </summary>
 	public interface ISettingsHelper
@@ -12,6 +13,7 @@ namespace SyncMood
 
 		/// <summary>
 		/// Directory of UserSettings
+		/// Folder that holds the per-user settings file.
 		/// </summary>
 		string UserSettingsDirectory { get; set; }
 
@@ -27,6 +29,7 @@ namespace SyncMood
 
 		/// <summary>
 		/// Save and load of user settings.
+		/// Saves the current settings and then reads them back.
 		/// </summary>
 		void SaveAndLoadUserSettings();
 
