@@ -139,7 +139,16 @@ namespace SyncMood
 			try
 			{
 				// cannot reuse threaded ProcessStart method in this special case
-				ThreadPool.QueueUserWorkItem(delegate { StartProcess(url, null); });
+				// Mono's shell execute on Linux does not reach the desktop's URL handler, so the URL
+				// goes to xdg-open there.
+				if (Environment.OSVersion.Platform == PlatformID.Unix)
+				{
+					ThreadPool.QueueUserWorkItem(delegate { StartProcess("xdg-open", url); });
+				}
+				else
+				{
+					ThreadPool.QueueUserWorkItem(delegate { StartProcess(url, null); });
+				}
 			}
 			catch (Exception ex)
 			{
