@@ -16,10 +16,6 @@ namespace SyncMood
 			notifyIcon.Icon = SystemIcons.Application;
 		}
 
-		/// <summary>
-		/// Under Mono, changing ShowInTaskbar recreates the window, which raises Load again and
-		/// loses its state; a hidden window is on no taskbar there anyway.
-		/// </summary>
 		private static readonly bool isMono = Type.GetType("Mono.Runtime") != null;
 
 		public MainFormController Controller { get; set; }
@@ -34,6 +30,10 @@ namespace SyncMood
 			set { WindowState = value; }
 		}
 
+		/// <summary>
+		/// Under Mono, changing ShowInTaskbar recreates the window, which raises Load again and
+		/// loses its state; a hidden window is on no taskbar there anyway.
+		/// </summary>
 		bool IMainFormView.ShowInTaskbar
 		{
 			get { return ShowInTaskbar; }
