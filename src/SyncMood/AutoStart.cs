@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using log4net;
@@ -15,7 +16,8 @@ namespace SyncMood
             LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         /// <summary>
-        /// The registry value must equal this exact path for autostart to count as enabled.
+        /// The registry value must equal this exact path, or start with it and a space before the
+        /// parameters, for autostart to count as enabled.
         /// </summary>
         public readonly string applicationPath;
 
@@ -44,8 +46,7 @@ namespace SyncMood
                 if (value.Trim().Length == 0)
                     value = null;
                 commandlineparams = value;
-                // Rewrites the entry only when autostart is already on, yet SetRegKey writes just
-                // the path and never these parameters.
+                // Rewrites the entry, path and these parameters, only when autostart is already on.
                 if (EnabledThroughRegistry)
                     SetRegKey();
             }
@@ -53,35 +54,39 @@ namespace SyncMood
 
         public void SetCurrentCommandLine()
         {
-            CommandlineParameters = String.Join(" ", Environment.GetCommandLineArgs());
+            // The first argument is the program itself, which SetRegKey writes already.
+            CommandlineParameters = String.Join(" ", Environment.GetCommandLineArgs().Skip(1));
         }
 
         private void SetRegKey()
         {
-            var startupDir = GetStartupRegistryDir();
-            startupDir.SetValue(regkeyname, applicationPath);
+            using (var startupDir = GetStartupRegistryDir())
+                startupDir.SetValue(regkeyname,
+                    commandlineparams == null ? applicationPath : applicationPath + " " + commandlineparams);
         }
 
         private void DeleteKey()
         {
-            var startupDir = GetStartupRegistryDir();
             // DeleteValue throws if the value is missing, so callers check EnabledThroughRegistry
             // first.
-            startupDir.DeleteValue(regkeyname);
+            using (var startupDir = GetStartupRegistryDir())
+                startupDir.DeleteValue(regkeyname);
         }
 
         public bool EnabledThroughRegistry
         {
             get
             {
-                var startupDir = GetStartupRegistryDir();
-                var value = startupDir.GetValue(regkeyname);
+                object value;
+                using (var startupDir = GetStartupRegistryDir())
+                    value = startupDir.GetValue(regkeyname);
                 if (value == null)
                     return false;
                 var valueStr = value as string;
                 // An entry pointing to another copy or path, or holding a non-string, reads as
                 // disabled, and setting true then overwrites it.
-                return valueStr == applicationPath;
+                return valueStr == applicationPath
+                       || (valueStr != null && valueStr.StartsWith(applicationPath + " ", StringComparison.Ordinal));
             }
             set
             {
@@ -96,8 +101,8 @@ namespace SyncMood
 
         public static RegistryKey GetStartupRegistryDir()
         {
-            // CreateSubKey opens the per-user Run key, creating it if needed; the returned key is
-            // never disposed.
+            // CreateSubKey opens the per-user Run key, creating it if needed; callers dispose the
+            // returned key.
             return Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
         }
     }

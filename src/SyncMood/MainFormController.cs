@@ -123,7 +123,8 @@ namespace SyncMood
 
 			if (this.view.TimerEnabled)
 			{
-				// Minutes to milliseconds, e.g. 5 gives 300000; values above 35791 overflow int.
+				// Minutes to milliseconds, e.g. 5 gives 300000; TryToParseTimeInterval keeps minutes
+				// at most 35791, so this does not overflow int.
 				var intervalInMillis = minutes * 60000;
 
 				this.view.TimerInterval = intervalInMillis;
@@ -227,10 +228,10 @@ namespace SyncMood
 		private static int TryToParseTimeInterval(string timeInterval)
 		{
 			int intervalInMinutes;
-			if (!int.TryParse(timeInterval, out intervalInMinutes))
+			if (!int.TryParse(timeInterval, out intervalInMinutes) || intervalInMinutes < 0 || intervalInMinutes > int.MaxValue / 60000)
 			{
-				// Unparsable text falls back to 5 minutes; negative numbers pass through
-				// unchanged.
+				// Unparsable text, and negative numbers or ones whose milliseconds overflow int, which
+				// the timer can't take, fall back to 5 minutes.
 				intervalInMinutes = 5;
 			}
 

@@ -160,12 +160,16 @@ namespace SyncMood.Tests
         {
             using (var program = new RunningProgram(Saved("")))
             {
-                var run = AutoStart.GetStartupRegistryDir();
+                // A fresh key each read: under Mono a key handle goes stale once another handle to
+                // the same key is disposed.
+                Func<object> runValue = () => { using (var run = AutoStart.GetStartupRegistryDir()) return run.GetValue("SyncMood"); };
                 program.Ui(f => f.autostartCheckBox.Checked = true);
-                Assert.Equal(Application.ExecutablePath, run.GetValue("SyncMood"));
+                Assert.Equal(Application.ExecutablePath, runValue());
+                new AutoStart().CommandlineParameters = "/hidden";
+                Assert.Equal(Application.ExecutablePath + " /hidden", runValue());
 
                 program.Ui(f => f.autostartCheckBox.Checked = false);
-                Assert.Null(run.GetValue("SyncMood"));
+                Assert.Null(runValue());
             }
         }
 
