@@ -95,11 +95,11 @@ namespace SyncMood
 					// do deserialize
 					XmlSerializer formatter = new XmlSerializer(typeof(UserSettings));
 
-					using (TextReader textWriter = File.OpenText(FilePath))
-					using (XmlReader xmlReader = XmlReader.Create(textWriter, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
+					using (TextReader textReader = File.OpenText(FilePath))
+					using (XmlReader xmlReader = XmlReader.Create(textReader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
 					{
 						userSettings = (UserSettings)formatter.Deserialize(xmlReader);
-						textWriter.Close();
+						textReader.Close();
 					}
 				}
 				catch (Exception ex)
