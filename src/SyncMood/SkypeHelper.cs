@@ -163,8 +163,7 @@ namespace SyncMood
         /// <returns>mood text</returns>
         private String GetTextMood()
         {
-            var currentUserProfile = skype.CurrentUserProfile;
-            return currentUserProfile.MoodText;
+            return skype.CurrentUserProfile.MoodText;
         }
 
         /// <summary>
@@ -174,8 +173,7 @@ namespace SyncMood
         private void UpdateTextMood(String moodText)
         {
             log.DebugFormat("UpdateMood with following text: {0}", moodText);
-            var currentUserProfile = skype.CurrentUserProfile;
-            currentUserProfile.MoodText = moodText;
+            skype.CurrentUserProfile.MoodText = moodText;
         }
 
         #region Fields
