@@ -18,8 +18,8 @@ namespace SyncMood
         /// </summary>
         private readonly Dictionary<string, string> emotions = new Dictionary<string, string>();
         /// <summary>
-        /// Nothing in this file sets this flag; when it is true, the first successful attach
-        /// switches the client to silent mode once and then clears the flag.
+        /// InitSkypeConnection sets this flag when it starts the client itself; the first successful
+        /// attach then switches the client to silent mode once and clears the flag.
         /// </summary>
         private bool pendingSilentModeStartup;
 
